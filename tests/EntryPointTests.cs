@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Plugin.Extensions;
 using Resto.Front.Api;
 using Sentry;
 using Serilog;
@@ -56,6 +57,24 @@ namespace Plugin.Tests
 
             plugin.Dispose();
             Assert.EndsWith("Plugin stopped." + Environment.NewLine, _terminalLog.ToString());
+        }
+
+        [Fact]
+        public void IikoSinkWritesErrorAndFatalAsErrorWithTheirException()
+        {
+            PluginContext.Log = new FrontHost(_terminalLog, null, null);
+            var exception = new InvalidOperationException();
+            using (var logger = new LoggerConfiguration().WriteTo.IikoSink().CreateLogger())
+            {
+                logger.Information("info");
+                logger.Warning(exception, "warning");
+                logger.Error("error");
+                logger.Error(exception, "error");
+                logger.Fatal(exception, "fatal");
+            }
+
+            Assert.Equal(new[] { "INFO info", "WARN warning", "ERROR error", "ERROR error InvalidOperationException", "ERROR fatal InvalidOperationException" },
+                _terminalLog.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
         }
     }
 }

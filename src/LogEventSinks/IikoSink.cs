@@ -20,13 +20,13 @@ namespace Plugin.LogEventSinks
         public void Emit(LogEvent logEvent)
         {
             string renderMessage = logEvent.RenderMessage(_formatProvider);
-            // The exception is passed only for Error events; Fatal, Debug and Verbose fall through
+            // The exception is passed only for Error and Fatal events; Debug and Verbose fall through
             // to Warn and drop any exception.
-            if (logEvent.Level == LogEventLevel.Error && logEvent.Exception != null)
+            if (logEvent.Level >= LogEventLevel.Error && logEvent.Exception != null)
             {
                 PluginContext.Log.Error(renderMessage, logEvent.Exception);
             }
-            else if (logEvent.Level == LogEventLevel.Error)
+            else if (logEvent.Level >= LogEventLevel.Error)
             {
                 PluginContext.Log.Error(renderMessage);
             }
