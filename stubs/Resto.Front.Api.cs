@@ -58,7 +58,6 @@ namespace Resto.Front.Api.Attributes
     /// <summary>
     /// Read by iikoFront, which checks the licence of the module before it creates the plug-in.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Class)]
     public sealed class PluginLicenseModuleIdAttribute : Attribute
     {
         public PluginLicenseModuleIdAttribute(int moduleId)

@@ -11,9 +11,8 @@ namespace Awesome.Iiko.ViewSession
 
         public static void Initialize()
         {
-            var stop = new ManualResetEventSlim();
-            _stop = stop;
-            _thread = new Thread(stop.Wait) { IsBackground = true, Name = "ViewSession" };
+            _stop = new ManualResetEventSlim();
+            _thread = new Thread(_stop.Wait) { IsBackground = true };
             _thread.Start();
         }
 
