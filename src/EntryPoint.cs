@@ -111,7 +111,7 @@ namespace Plugin
         {
             try
             {
-                // InvalidComObjectException is ignored here, as at line 117, because host objects
+                // InvalidComObjectException is ignored here, as in the release loop below, because host objects
                 // may already be released during shutdown.
                 Main.Stop();
             }
